@@ -1,0 +1,32 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+public class LoadingScreen : MonoBehaviour
+{
+
+    AsyncOperation asy;
+    public float value;
+    public GameObject UiSlider;
+
+    public string scenName = "Level";
+
+    void Start()
+    {
+        // Loading begins in Start, so getSceneName only takes effect if it is called before this
+        // runs.
+        asy = SceneManager.LoadSceneAsync(scenName);
+
+    }
+    void Update()
+    {
+        // Progress runs from 0 to about 0.9 before the scene activates and replaces this one.
+        UiSlider.GetComponent<Slider>().value = asy.progress;
+    }
+
+    public void getSceneName(string name)
+    {
+        scenName = name;
+
+    }
+}
