@@ -1,5 +1,8 @@
 [global::System.Serializable]
 public partial class translatee : global::UnityEngine.MonoBehaviour {
+	// Speeds per frame, set in the Inspector.
+	public float RotationSpeedX, RotationSpeedY, RotationSpeedZ;
+	public float TranslationSpeedX, TranslationSpeedY, TranslationSpeedZ;
 	public translatee() {
 	}
 	public virtual void Start() {

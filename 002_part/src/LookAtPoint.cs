@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class LookAtPoint : MonoBehaviour
 {
-    public GameManager gManager;
+    public UiManager gManager;
     // Use this for initialization
     void Start()
     {
