@@ -1,6 +1,5 @@
-// The example host: it does the engine's part. It builds the game's three scenes in code, as their
-// scene files would hold them, loads MainMenu, runs its first frame, then reads commands:
-// send OBJECT METHOD [ARG], wait SECONDS, move OBJECT X Y Z, show OBJECT.
+// The example host does the engine's part: it builds the three scenes in code, as their scene files
+// would hold them, loads MainMenu, runs its first frame, then runs the commands that the README lists.
 using System;
 using System.Globalization;
 using System.Linq;

@@ -16,13 +16,7 @@ namespace UnityEngine
         internal static readonly List<Routine> routines = new List<Routine>();
         internal static string pending;
 
-        internal class Routine
-        {
-            public GameObject owner;
-            public IEnumerator it;
-            public float wake;
-            public bool keep;
-        }
+        internal class Routine { public GameObject owner; public IEnumerator it; public float wake; public bool keep; }
 
         // One frame: Start where due, Update, coroutines and invokes, LateUpdate, then a scene load.
         public static void Step()
