@@ -39,8 +39,7 @@ public static class Program
             case "send":
                 // As a button's OnClick or the physics engine would call it.
                 if (!(o = GameObject.Find(w[1]))) { Console.WriteLine("no active object " + w[1]); return; }
-                var p = o.comps.Select(c => c.GetType().GetMethod(w[2], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-                    .FirstOrDefault(m => m != null)?.GetParameters().FirstOrDefault()?.ParameterType;
+                var p = o.comps.Select(c => Engine.Method(c, w[2])).FirstOrDefault(m => m != null)?.GetParameters().FirstOrDefault()?.ParameterType;
                 o.SendMessage(w[2], p == null ? null : p == typeof(Collision) ? new Collision(Named(w[3])) : Convert.ChangeType(w[3], p));
                 break;
             case "wait":

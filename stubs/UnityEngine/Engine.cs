@@ -46,9 +46,12 @@ namespace UnityEngine
                     if (o.activeSelf && !o.destroyed && c is Behaviour b && b.enabled) yield return b;
         }
 
+        // A message reaches a method of that name, public or not.
+        internal static MethodInfo Method(Component c, string method) => c.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+
         internal static bool Call(Component c, string method, object arg = null)
         {
-            var m = c.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            var m = Method(c, method);
             if (m != null) Safe(() => m.Invoke(c, m.GetParameters().Length == 0 ? null : new[] { arg }));
             return m != null;
         }
