@@ -70,6 +70,9 @@ public class GameTests
         Assert.Equal("1110000000", string.Concat(Get("LevelSelection").GetComponent<LevelSelection>().btns.Select(b => b.interactable ? 1 : 0)));
         Run("send LevelSelection Onback", "wait 0.02");
         Assert.NotNull(Get("MainMenu"));
+        PlayerPrefs.SetInt("UnlockLevel", 11);
+        Run("send MainMenu OnMainMenuButtons play", "wait 0.05");
+        Assert.DoesNotContain("Exception", output.ToString());
     }
 
     [Fact]
@@ -188,6 +191,8 @@ public class GameTests
         Assert.Equal("10", On("LevelComplete Hud"));
         Assert.Equal(0, Time.timeScale);
         Assert.Equal(2, Count("Unity Ads Show"));
+        Run("send UiManager OnGamePlayButtons retry", "wait 0.1", "send UiManager ShowLevelComplete");
+        Assert.Equal(2, PlayerPrefs.GetInt("UnlockLevel"));
     }
 
     [Fact]

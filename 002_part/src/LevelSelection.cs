@@ -27,10 +27,10 @@ public class LevelSelection : MonoBehaviour
 
     void SetLocks()
     {
-        // The count of unlocked levels defaults to 1. It must not exceed btns.Length, because it
-        // indexes the array directly.
+        // The count of unlocked levels defaults to 1. After the last level it exceeds
+        // btns.Length, and then every button is unlocked.
         int _GetInt = PlayerPrefs.GetInt("UnlockLevel", 1);
-        for (int i = 0; i < _GetInt; i++)
+        for (int i = 0; i < _GetInt && i < btns.Length; i++)
         {
             btns[i].interactable = true;
         }

@@ -246,10 +246,10 @@ public class UiManager : MonoBehaviour {
 
 	public void ShowLevelComplete()
 	{
-		// The isincremet flag lets UnlockLevel rise only once per scene, for example from the
-		// default 1 to 2.
+		// UnlockLevel rises to the level after the completed one, never falls, and the
+		// isincremet flag lets it change only once per scene.
 		if (!isincremet) {
-			PlayerPrefs.SetInt ("UnlockLevel",PlayerPrefs.GetInt ("UnlockLevel", 1) + 1);
+			PlayerPrefs.SetInt ("UnlockLevel",System.Math.Max (PlayerPrefs.GetInt ("UnlockLevel", 1), PlayerPrefs.GetInt ("Level", 1) + 1));
 			isincremet=true;
 		}
 
