@@ -1,5 +1,4 @@
 using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Advertisements;
@@ -36,15 +35,13 @@ public class UiManager : MonoBehaviour {
 	public Slider FuelBar;
 	public GameObject FuelWarning;
 	private bool isFlyFuel;
-	private bool isshow;
+	private bool isFuelEndedShown;
 	private bool ispopUpShow;
-	private bool isincremet;
+	private bool isIncremented;
 	public Text TimerLabel;
 	public float Timer;
 	private int freemode;
-	private bool isfly=true;
-
-	private static Dictionary<string, int> br;
+	private bool isDriving=true;
 
 	void Start () {
 		#region AdMob
@@ -54,7 +51,7 @@ public class UiManager : MonoBehaviour {
 		}
 		#endregion
 		Advertisement.Initialize("YOUR_UNITY_ADS_GAME_ID",false);
-		isincremet= false;
+		isIncremented= false;
 		// Free mode 1 skips the level, the timer and fuel burning.
 		freemode = PlayerPrefs.GetInt("freemode",0);
 		// Gameplay stays frozen, which also stops the scaled-time timer, until the "ok" button
@@ -86,11 +83,11 @@ public class UiManager : MonoBehaviour {
 					// 16.7 seconds.
 					FuelBar.value -= 0.1f;
 			} 
-			// The isshow flag makes OnFuelEnded run once per empty tank until RefillFuel clears
-			// it.
-			if (FuelBar.value == 0 && !isshow) {
+			// The isFuelEndedShown flag makes OnFuelEnded run once per empty tank until RefillFuel
+			// clears it.
+			if (FuelBar.value == 0 && !isFuelEndedShown) {
 					OnFuelEnded ();
-					isshow=true;
+					isFuelEndedShown=true;
 			}
 		}
 	}
@@ -141,18 +138,17 @@ public class UiManager : MonoBehaviour {
 	public void RefillFuel () {
 
 		FuelBar.value = 100;
-		isshow = false;
+		isFuelEndedShown = false;
 		
 
 	}
 
 	// toggle landing or flying
 	public void ToggleFlyover() {
-		Debug.Log ("isfly" + isfly);
+		Debug.Log ("isDriving" + isDriving);
 
-		// isfly is true while the car is driving, so this branch takes off and the other one
-		// lands.
-		if (isfly) 
+		// While driving, this branch takes off and the other one lands.
+		if (isDriving) 
 		{
 			if (FuelBar.value > 0) {
 
@@ -167,7 +163,7 @@ public class UiManager : MonoBehaviour {
 				WingsOn.GetComponent<Animation> ().Play ("wings");
 				FlyToggle.GetComponent<Image> ().sprite = Fly_on;
 
-				isfly = false;
+				isDriving = false;
 				isFlyFuel = true;
 				PlayerPrefs.SetInt ("isfly", 1);
 			}
@@ -178,7 +174,7 @@ public class UiManager : MonoBehaviour {
 				Invoke("DisableWarning", 3);
 			}
 		}
-		else if (!isfly && FlyingCar.GetComponent<HelicopterController>().IsOnGround) {
+		else if (!isDriving && FlyingCar.GetComponent<HelicopterController>().IsOnGround) {
 
 				LandCar.SetActive (true);
 				FlyingCar.SetActive (false);
@@ -191,7 +187,7 @@ public class UiManager : MonoBehaviour {
 				//wings animation codez
 				WingsOff.GetComponent<Animation> ().Play ("wingsclose");
 				FlyToggle.GetComponent<Image> ().sprite = Fly_of;
-				isfly = true;
+				isDriving = true;
 				isFlyFuel = false;
 				PlayerPrefs.SetInt ("isfly", 0);
 		}
@@ -215,7 +211,7 @@ public class UiManager : MonoBehaviour {
 		//wings animation codez
 		WingsOff.GetComponent<Animation> ().Play ("wingsclose");
 		FlyToggle.GetComponent<Image> ().sprite = Fly_of;
-		isfly = true;
+		isDriving = true;
 		isFlyFuel = false;
 		PlayerPrefs.SetInt ("isfly", 0);
 				
@@ -231,8 +227,7 @@ public class UiManager : MonoBehaviour {
 
 
 	public void DestroyCar(Collision col) {
-		GameObject Expload = Instantiate (Explosion, col.contacts [0].point, Explosion.transform.rotation) as GameObject;
-		Destroy (Expload, 2f);
+		Destroy (Instantiate (Explosion, col.contacts [0].point, Explosion.transform.rotation), 2f);
 		Destroy(LandCar);
 		Invoke ("ShowGameOver", 0.5f);
 	}
@@ -247,10 +242,10 @@ public class UiManager : MonoBehaviour {
 	public void ShowLevelComplete()
 	{
 		// UnlockLevel rises to the level after the completed one, never falls, and the
-		// isincremet flag lets it change only once per scene.
-		if (!isincremet) {
+		// isIncremented flag lets it change only once per scene.
+		if (!isIncremented) {
 			PlayerPrefs.SetInt ("UnlockLevel",System.Math.Max (PlayerPrefs.GetInt ("UnlockLevel", 1), PlayerPrefs.GetInt ("Level", 1) + 1));
-			isincremet=true;
+			isIncremented=true;
 		}
 
 		Hud.SetActive(false);
