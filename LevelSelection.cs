@@ -29,8 +29,8 @@ public class LevelSelection : MonoBehaviour
     {
         // The count of unlocked levels defaults to 1. After the last level it exceeds
         // btns.Length, and then every button is unlocked.
-        int _GetInt = PlayerPrefs.GetInt("UnlockLevel", 1);
-        for (int i = 0; i < _GetInt && i < btns.Length; i++)
+        int unlockLevel = PlayerPrefs.GetInt("UnlockLevel", 1);
+        for (int i = 0; i < unlockLevel && i < btns.Length; i++)
         {
             btns[i].interactable = true;
         }

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 public class LoadingScreen : MonoBehaviour
 {
 
-    AsyncOperation asy;
+    AsyncOperation asyncLoad;
     public float value;
     public GameObject UiSlider;
 
@@ -15,13 +15,13 @@ public class LoadingScreen : MonoBehaviour
     {
         // Loading begins in Start, so getSceneName only takes effect if it is called before this
         // runs.
-        asy = SceneManager.LoadSceneAsync(scenName);
+        asyncLoad = SceneManager.LoadSceneAsync(scenName);
 
     }
     void Update()
     {
         // Progress runs from 0 to about 0.9 before the scene activates and replaces this one.
-        UiSlider.GetComponent<Slider>().value = asy.progress;
+        UiSlider.GetComponent<Slider>().value = asyncLoad.progress;
     }
 
     public void getSceneName(string name)
